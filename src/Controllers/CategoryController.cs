@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Common.Services.Cache;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Mvc;
+using Product.API.Dtos;
+using Product.API.Services;
+using Services.Controllers;
+
+namespace Product.API.Controllers
+{
+    /// <summary>
+    /// Every endpoint here requires a signed-in user.
+    /// </summary>
+    [Authorize]
+    public class CategoryController : BaseAPIController
+    {
+        private readonly ApiService apiTokenService;
+        private readonly ICacheService cacheService;
+
+        public CategoryController(ApiService apiTokenService, ICacheService cacheService)
+        {
+            this.apiTokenService = apiTokenService;
+            this.cacheService = cacheService;
+        }
+
+        [HttpGet("brand")]
+        public async Task<IActionResult> GetBrand()
+        {
+            // On a cache miss the list is fetched from the catalogue service and kept for one day,
+            // so upstream changes can take up to a day to appear.
+            return ResultSuccess(await cacheService.GetOrSet("Brands", async () =>
+            {
+                var data = await apiTokenService.GetCategory<List<BrandDto>>("GetTradeMarkCategory");
+                return data;
+            }, TimeSpan.FromDays(1)));
+        }
+
+        [HttpGet("suite")]
+        public async Task<IActionResult> GetSuite()
+        {
+            return ResultSuccess(await cacheService.GetOrSet("Suites", async () =>
+            {
+                var data = await apiTokenService.GetCategory<List<SuiteDto>>("GetRangeCategory");
+                return data;
+            }, TimeSpan.FromDays(1)));
+        }
+
+        [HttpGet("pattern")]
+        public async Task<IActionResult> GetPattern()
+        {
+            return ResultSuccess(await cacheService.GetOrSet("Pattern", async () =>
+            {
+                var data = await apiTokenService.GetCategory<List<PatternDto>>("GetPatternCategory");
+                return data;
+            }, TimeSpan.FromDays(1)));
+        }
+
+        [HttpGet("unit")]
+        public async Task<IActionResult> GetUnit()
+        {
+            // Cache keys are case-sensitive strings chosen per list; each list needs its own key,
+            // or two endpoints would return one another's cached data.
+            return ResultSuccess(await cacheService.GetOrSet("unit", async () =>
+            {
+                // Unlike the other lists, the catalogue name passed here matches the cache key.
+                var data = await apiTokenService.GetCategory<List<UnitDto>>("unit");
+                return data;
+            }, TimeSpan.FromDays(1)));
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using AutoMapper;
+using Product.API.Dtos;
+using Product.API.Models;
+
+namespace Product.API.Mapper
+{
+    /// <summary>
+    /// Maps DTOs to models in both directions.
+    /// </summary>
+    public class ProductInfoProfile : Profile
+    {
+        public ProductInfoProfile()
+        {
+            // These two maps pair FileInfoDto with PriceInfo and PriceInfoDto with FileInfo, as
+            // written. Members are matched by name only.
+            CreateMap<FileInfoDto, PriceInfo>().ReverseMap();
+            CreateMap<PriceInfoDto, Models.FileInfo>().ReverseMap();
+            // The nested lists are mapped through the element maps above.
+            CreateMap<ProductInfoDto, ProductInfo>().ReverseMap();
+        }
+    }
+}
