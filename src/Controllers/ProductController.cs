@@ -285,7 +285,7 @@ namespace Product.API.Controllers
                 {
                     searchProductDto.QualityCodes = string.Join(",", qualityCodesList);
                     var result =await GetProduct(searchProductDto);
-                    return ResultSuccess(result);
+                    return result;
                 }
 
             }

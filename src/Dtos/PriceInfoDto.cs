@@ -1,4 +1,3 @@
-using Product.Core.Entities;
 using System;
 
 namespace Product.API.Dtos;

@@ -79,9 +79,9 @@ namespace Product.API.Services
                 var filePath = "";
                 if (AppConfig.AppEnviroment == "Development")
                 {
-                    // The path climbs five directories from the build output folder, so it depends
-                    // on the output folder staying at the same depth below the solution.
-                    filePath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"..\..\..\..\..\Tests\Api\GetProductInfor.json"));
+                    // The path climbs four directories from the build output folder, so it depends
+                    // on the output folder staying at the same depth below the repository root.
+                    filePath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/GetProductInfor.json"));
 
                     string responseContent = File.ReadAllText(filePath);
 
@@ -160,7 +160,7 @@ namespace Product.API.Services
             {
                 if (AppConfig.AppEnviroment == "Development")
                 {
-                    string filePath1 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"..\..\..\..\..\Tests\Api\responseProductNT3.json"));
+                    string filePath1 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/responseProductNT3.json"));
 
                     string responseContent1 = File.ReadAllText(filePath1);
 
@@ -232,7 +232,7 @@ namespace Product.API.Services
                 {
                     // Development reads the same sample file as GetProductInforNT, parsed here as
                     // a file response.
-                    string filePath1 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"..\..\..\..\..\Tests\Api\responseProductNT3.json"));
+                    string filePath1 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/responseProductNT3.json"));
 
                     string responseContent1 = File.ReadAllText(filePath1);
 
