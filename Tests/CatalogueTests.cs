@@ -42,6 +42,8 @@ namespace Product.API.Tests
         [InlineData("Keyword=0-7l", "P005")]
         [InlineData("SortBy=Prices&QualityCodes=Q1", "P002,P003,P001,P004")]
         [InlineData("SortBy=Prices&QualityCodes=Q1&IsDescSort=true", "P004,P001,P003,P002")]
+        [InlineData("SortBy=Prices&QualityCodes=Q2,Q10", "P001,P003,P005")]
+        [InlineData("SortBy=Prices", "P002,P003,P001,P005,P004")]
         [InlineData("", "P005,P004,P002,P001,P003")]
         [InlineData("IsDescSort=true", "P003,P001,P002,P004,P005")]
         public async Task Products_FilterAndSort(string query, string expected)

@@ -36,6 +36,16 @@ namespace Product.API.Tests
         }
 
         [Fact]
+        public async Task SupplierRefusingEveryCall_GivesEmptyListsAfterOneRenewal()
+        {
+            using var host = new TestHost("Production", "--mltoken", "another-mltoken");
+            var products = await host.Get("/api/Product/products", "Seller.Q1").WaitAsync(TimeSpan.FromSeconds(20));
+            Assert.Equal(0, (int)products["data"]!["totalCount"]!);
+            var brands = await host.Get("/api/Category/brand", "Seller.Q1").WaitAsync(TimeSpan.FromSeconds(20));
+            Assert.Equal(Newtonsoft.Json.Linq.JTokenType.Null, brands["data"]!.Type);
+        }
+
+        [Fact]
         public async Task Development_ReadsTheSampleFilesWithoutSupplier()
         {
             using var host = new TestHost("Development", null);

@@ -94,7 +94,7 @@ namespace Product.API.Controllers
             {
                 _Log.Info("_CacheExpirationDate = "+_CacheExpirationDate);
                 _Log.Error(ex.Message);
-                return null;
+                throw;
             }
         }
 
@@ -204,7 +204,7 @@ namespace Product.API.Controllers
             catch (Exception ex)
             {
                 _Log.Error(ex.Message);
-                return null;
+                throw;
             }
         }
 
@@ -358,11 +358,11 @@ namespace Product.API.Controllers
                     case "Prices":
                         if (searchProductDto.IsDescSort)
                         {
-                            productsData = result.OrderByDescending(x => x.Prices.FirstOrDefault(y => searchProductDto.QualityCodes.Contains(y.QualityCode))?.Price).ToList();
+                            productsData = result.OrderByDescending(x => x.Prices.FirstOrDefault(y => searchProductDto.QualityCodes?.Split(',', StringSplitOptions.TrimEntries).Contains(y.QualityCode) ?? true)?.Price).ToList();
                         }
                         else
                         {
-                            productsData = result.OrderBy(x => x.Prices.FirstOrDefault(y => searchProductDto.QualityCodes.Contains(y.QualityCode))?.Price).ToList();
+                            productsData = result.OrderBy(x => x.Prices.FirstOrDefault(y => searchProductDto.QualityCodes?.Split(',', StringSplitOptions.TrimEntries).Contains(y.QualityCode) ?? true)?.Price).ToList();
                         }
                         break;
                     default:

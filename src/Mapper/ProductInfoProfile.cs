@@ -11,10 +11,9 @@ namespace Product.API.Mapper
     {
         public ProductInfoProfile()
         {
-            // These two maps pair FileInfoDto with PriceInfo and PriceInfoDto with FileInfo, as
-            // written. Members are matched by name only.
-            CreateMap<FileInfoDto, PriceInfo>().ReverseMap();
-            CreateMap<PriceInfoDto, Models.FileInfo>().ReverseMap();
+            // Members are matched by name only.
+            CreateMap<PriceInfoDto, PriceInfo>().ReverseMap();
+            CreateMap<FileInfoDto, Models.FileInfo>().ReverseMap();
             // The nested lists are mapped through the element maps above.
             CreateMap<ProductInfoDto, ProductInfo>().ReverseMap();
         }

@@ -72,7 +72,7 @@ namespace Product.API.Services
         /// token or network is used there. Every failure, including an exception, ends as null for
         /// the caller.
         /// </summary>
-        public async Task<ExternalProductDetailData?> GetProductInfor()
+        public async Task<ExternalProductDetailData?> GetProductInfor(bool retried = false)
         {
             try
             {
@@ -111,14 +111,15 @@ namespace Product.API.Services
                     // call api
                     var response = await client.GetAsync(AppConfig.ApiProductPrices_GetProductInfor_Url + AppConfig.ApiProductPrices_GetProductInfor_Data);
 
-                    // On 401 the token is renewed and the whole method runs again from the start,
-                    // including the environment check and a fresh GetToken call.
-                    if (response.StatusCode == HttpStatusCode.Unauthorized)
+                    // On a first 401 the token is renewed and the whole method runs once more from the
+                    // start, including the environment check and a fresh GetToken call; a second 401
+                    // gives null.
+                    if (response.StatusCode == HttpStatusCode.Unauthorized && !retried)
                     {
                         // The result of the renewal is not checked here; the repeated call reads
                         // the cache again through GetToken.
                         await GetToken(true);
-                        return await GetProductInfor();
+                        return await GetProductInfor(true);
                     }
 
                     if (!response.IsSuccessStatusCode)
@@ -154,7 +155,7 @@ namespace Product.API.Services
         /// <summary>
         /// Same flow as GetProductInfor, but for the price endpoint and the price response shape.
         /// </summary>
-        public async Task<ExternalProductPriceData?> GetProductInforNT()
+        public async Task<ExternalProductPriceData?> GetProductInforNT(bool retried = false)
         {
             try
             {
@@ -188,10 +189,10 @@ namespace Product.API.Services
                     // call api
                     var response = await client.GetAsync(AppConfig.ApiProductPrices_GetProductInforNT_Url + AppConfig.ApiProductPrices_GetProductInforNT_Data);
 
-                    if (response.StatusCode == HttpStatusCode.Unauthorized)
+                    if (response.StatusCode == HttpStatusCode.Unauthorized && !retried)
                     {
                         await GetToken(true);
-                        return await GetProductInforNT();
+                        return await GetProductInforNT(true);
                     }
 
                     if (!response.IsSuccessStatusCode)
@@ -224,7 +225,7 @@ namespace Product.API.Services
         /// Posts the configured search body to the file service and returns the file data. Like the
         /// other fetch methods, it gives null on any failure.
         /// </summary>
-        public async Task<ExternalFileData?> SearchFile()
+        public async Task<ExternalFileData?> SearchFile(bool retried = false)
         {
             try
             {
@@ -243,18 +244,18 @@ namespace Product.API.Services
                 }
                 else
                 {
-                    // No Authorization or MLToken header is set on this client, yet a 401 still
-                    // triggers a token renewal and a repeat of the call.
+                    // No Authorization or MLToken header is set on this client, yet a first 401 still
+                    // triggers a token renewal and one repeat of the call.
                     using var client = new HttpClient();
                     client.BaseAddress = new Uri(AppConfig.ApiProductFiles_BaseUrl);
                     
                     var content = new StringContent(AppConfig.ApiProductFiles_Search_Data, Encoding.UTF8, "application/json");
                     var response = await client.PostAsync(AppConfig.ApiProductFiles_Search_Url, content);
 
-                    if (response.StatusCode == HttpStatusCode.Unauthorized)
+                    if (response.StatusCode == HttpStatusCode.Unauthorized && !retried)
                     {
                         await GetToken(true);
-                        var results = await SearchFile();
+                        var results = await SearchFile(true);
                         return results;
                     }
 
@@ -288,7 +289,7 @@ namespace Product.API.Services
         /// T is the shape of the Data field in the category response. The type argument is placed
         /// directly into the request path.
         /// </summary>
-        public async Task<T?> GetCategory<T>(string type) where T : class
+        public async Task<T?> GetCategory<T>(string type, bool retried = false) where T : class
         {
             // get token api
             var token = await GetToken();
@@ -308,10 +309,10 @@ namespace Product.API.Services
             // call api
             var response = await client.GetAsync($"/api/Category/{type}");
 
-            if (response.StatusCode == HttpStatusCode.Unauthorized)
+            if (response.StatusCode == HttpStatusCode.Unauthorized && !retried)
             {
                 await GetToken(true);
-                var results = await this.GetCategory<T>(type);
+                var results = await this.GetCategory<T>(type, true);
                 return results;
             }
 
