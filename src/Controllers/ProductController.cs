@@ -356,13 +356,14 @@ namespace Product.API.Controllers
                 switch (searchProductDto.SortBy)
                 {
                     case "Prices":
+                        var qualityCodes = searchProductDto.QualityCodes?.Split(',', StringSplitOptions.TrimEntries);
                         if (searchProductDto.IsDescSort)
                         {
-                            productsData = result.OrderByDescending(x => x.Prices.FirstOrDefault(y => searchProductDto.QualityCodes?.Split(',', StringSplitOptions.TrimEntries).Contains(y.QualityCode) ?? true)?.Price).ToList();
+                            productsData = result.OrderByDescending(x => x.Prices.FirstOrDefault(y => qualityCodes?.Contains(y.QualityCode) ?? true)?.Price).ToList();
                         }
                         else
                         {
-                            productsData = result.OrderBy(x => x.Prices.FirstOrDefault(y => searchProductDto.QualityCodes?.Split(',', StringSplitOptions.TrimEntries).Contains(y.QualityCode) ?? true)?.Price).ToList();
+                            productsData = result.OrderBy(x => x.Prices.FirstOrDefault(y => qualityCodes?.Contains(y.QualityCode) ?? true)?.Price).ToList();
                         }
                         break;
                     default:
