@@ -6,6 +6,7 @@ using Services.Controllers;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Authorization;
 using System.Reflection;
+using System.Security.Claims;
 using Product.API.Dtos;
 using Common.Utilities;
 using Common.Models;
@@ -211,7 +212,7 @@ namespace Product.API.Controllers
         private bool CheckSellerType(string qualityCode)
         {
             IEnumerable<string> userRoles = User.Claims
-                .Where(x => x.Type.Equals("http://schemas.microsoft.com/ws/2008/06/identity/claims/role"))
+                .Where(x => x.Type.Equals(ClaimTypes.Role))
                 .Select(x => x.Value)
                 .Where(x => x.StartsWith(AppConfig.PrefixSellerRoleTemplate));
             if (userRoles.Contains(AppConfig.PrefixSellerRoleTemplate + "." + qualityCode))
@@ -252,7 +253,7 @@ namespace Product.API.Controllers
             try
             {
                 IEnumerable<string> userRoles = User.Claims
-                    .Where(x => x.Type.Equals("http://schemas.microsoft.com/ws/2008/06/identity/claims/role"))
+                    .Where(x => x.Type.Equals(ClaimTypes.Role))
                     .Select(x => x.Value)
                     .Where(x => x.StartsWith(AppConfig.PrefixSellerRoleTemplate)).Select(x => x.Replace(AppConfig.PrefixSellerRoleTemplate+".",""));
                 return ResultSuccess(userRoles);
