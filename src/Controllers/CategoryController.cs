@@ -32,8 +32,7 @@ namespace Product.API.Controllers
             // so upstream changes can take up to a day to appear.
             return ResultSuccess(await cacheService.GetOrSet("Brands", async () =>
             {
-                var data = await apiTokenService.GetCategory<List<BrandDto>>("GetTradeMarkCategory");
-                return data;
+                return await apiTokenService.GetCategory<List<BrandDto>>("GetTradeMarkCategory");
             }, TimeSpan.FromDays(1)));
         }
 
@@ -42,8 +41,7 @@ namespace Product.API.Controllers
         {
             return ResultSuccess(await cacheService.GetOrSet("Suites", async () =>
             {
-                var data = await apiTokenService.GetCategory<List<SuiteDto>>("GetRangeCategory");
-                return data;
+                return await apiTokenService.GetCategory<List<SuiteDto>>("GetRangeCategory");
             }, TimeSpan.FromDays(1)));
         }
 
@@ -52,8 +50,7 @@ namespace Product.API.Controllers
         {
             return ResultSuccess(await cacheService.GetOrSet("Pattern", async () =>
             {
-                var data = await apiTokenService.GetCategory<List<PatternDto>>("GetPatternCategory");
-                return data;
+                return await apiTokenService.GetCategory<List<PatternDto>>("GetPatternCategory");
             }, TimeSpan.FromDays(1)));
         }
 
@@ -65,8 +62,7 @@ namespace Product.API.Controllers
             return ResultSuccess(await cacheService.GetOrSet("unit", async () =>
             {
                 // Unlike the other lists, the catalogue name passed here matches the cache key.
-                var data = await apiTokenService.GetCategory<List<UnitDto>>("unit");
-                return data;
+                return await apiTokenService.GetCategory<List<UnitDto>>("unit");
             }, TimeSpan.FromDays(1)));
         }
     }

@@ -62,7 +62,7 @@ namespace Product.API.Controllers
                 var response = await apiTokenService.GetProductInforNT();
                 return response?.lstProduct;
             }, this._CacheExpirationDate);
-            return productPrices ?? new List<Models.External.Product.ExternalProductPrice>();
+            return productPrices ?? new List<ExternalProductPrice>();
         }
         private async Task<List<Models.External.File.ExternalProductFile>> GetProductFiles()
         {
@@ -100,7 +100,7 @@ namespace Product.API.Controllers
         }
 
         private List<ProductInfo>? MapProduct(
-            List<Models.External.Product.ExternalProductPrice> productPrices, 
+            List<ExternalProductPrice> productPrices, 
             List<ExternalProductDetail> productDetails,
             List<Models.External.File.ExternalProductFile> productFiles)
         {
@@ -136,7 +136,7 @@ namespace Product.API.Controllers
                     var prices = productPricesLookup[product.Id];
                     foreach (var price in prices)
                     {
-                        product?.Prices.Add(new PriceInfo
+                        product.Prices.Add(new PriceInfo
                         {
                             QualityCode = price.MACL,
                             QualityName = price.CL,
@@ -269,7 +269,7 @@ namespace Product.API.Controllers
         {
             try
             {
-                List<string> qualityCodes = searchProductDto.QualityCodes?.Split(",")?.ToList() ?? new List<string>();
+                List<string> qualityCodes = searchProductDto.QualityCodes?.Split(",").ToList() ?? new List<string>();
                 var qualityCodesList = qualityCodes.ToList();
                 foreach (var item in qualityCodes)
                 {
@@ -285,8 +285,7 @@ namespace Product.API.Controllers
                 else
                 {
                     searchProductDto.QualityCodes = string.Join(",", qualityCodesList);
-                    var result =await GetProduct(searchProductDto);
-                    return result;
+                    return await GetProduct(searchProductDto);
                 }
 
             }
@@ -310,7 +309,7 @@ namespace Product.API.Controllers
         {
             try
             {
-                _Log.Info($"Bắt đầu lấy GetProduct");
+                _Log.Info("Bắt đầu lấy GetProduct");
                 var productInfos = await GetProductInfos();
                 if (productInfos == null)
                 {

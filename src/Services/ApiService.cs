@@ -63,7 +63,7 @@ namespace Product.API.Services
 
             // The cache is overwritten only after a successful sign-in, so a failed renewal keeps
             // the previous token in place.
-            token = result?.Data?.Token;
+            token = result.Data?.Token;
             return token;
         }
 
@@ -76,18 +76,17 @@ namespace Product.API.Services
         {
             try
             {
-                var filePath = "";
                 if (AppConfig.AppEnviroment == "Development")
                 {
                     // The path climbs four directories from the build output folder, so it depends
                     // on the output folder staying at the same depth below the repository root.
-                    filePath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/GetProductInfor.json"));
+                    var filePath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/GetProductInfor.json"));
 
                     string responseContent = File.ReadAllText(filePath);
 
                     // Parse the API response
-                    var result1 = JsonConvert.DeserializeObject<ExternalProductDetailResponse>(responseContent);
-                    return result1?.Data;
+                    var result = JsonConvert.DeserializeObject<ExternalProductDetailResponse>(responseContent);
+                    return result?.Data;
                 }
                 else
                 {
@@ -140,7 +139,7 @@ namespace Product.API.Services
                     // Logged only after both the HTTP status and the Success flag have passed.
                     _Log.Info("... Lấy data thành công: GetProductInfor");
 
-                    return result?.Data;
+                    return result.Data;
                 }
             }
             catch (Exception ex)
@@ -161,13 +160,13 @@ namespace Product.API.Services
             {
                 if (AppConfig.AppEnviroment == "Development")
                 {
-                    string filePath1 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/responseProductNT3.json"));
+                    string filePath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/responseProductNT3.json"));
 
-                    string responseContent1 = File.ReadAllText(filePath1);
+                    string responseContent = File.ReadAllText(filePath);
 
                     // Parse the API response
-                    var result1 = JsonConvert.DeserializeObject<ExternalProductPriceResponse>(responseContent1);
-                    return result1?.Data;
+                    var result = JsonConvert.DeserializeObject<ExternalProductPriceResponse>(responseContent);
+                    return result?.Data;
                 }
                 else
                 {
@@ -211,7 +210,7 @@ namespace Product.API.Services
                     }
 
                     _Log.Info("... Lấy data thành công: GetProductInforNT");
-                    return result?.Data;
+                    return result.Data;
                 }
             }
             catch (Exception ex)
@@ -233,14 +232,14 @@ namespace Product.API.Services
                 {
                     // Development reads the same sample file as GetProductInforNT, parsed here as
                     // a file response.
-                    string filePath1 = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/responseProductNT3.json"));
+                    string filePath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../Tests/Api/responseProductNT3.json"));
 
-                    string responseContent1 = File.ReadAllText(filePath1);
+                    string responseContent = File.ReadAllText(filePath);
 
                     // Parse the API response
-                    var result1 = JsonConvert.DeserializeObject<ExternalFileResponse>(responseContent1);
+                    var result = JsonConvert.DeserializeObject<ExternalFileResponse>(responseContent);
 
-                    return result1?.Data;
+                    return result?.Data;
                 }
                 else
                 {
@@ -255,8 +254,7 @@ namespace Product.API.Services
                     if (response.StatusCode == HttpStatusCode.Unauthorized && !retried)
                     {
                         await GetToken(true);
-                        var results = await SearchFile(true);
-                        return results;
+                        return await SearchFile(true);
                     }
 
                     if (!response.IsSuccessStatusCode)
@@ -275,7 +273,7 @@ namespace Product.API.Services
                     }
 
                     _Log.Info("... Lấy data thành công: SearchFile");
-                    return result?.Data;
+                    return result.Data;
                 }
             }
             catch (Exception ex)
@@ -312,8 +310,7 @@ namespace Product.API.Services
             if (response.StatusCode == HttpStatusCode.Unauthorized && !retried)
             {
                 await GetToken(true);
-                var results = await this.GetCategory<T>(type, true);
-                return results;
+                return await this.GetCategory<T>(type, true);
             }
 
             if (!response.IsSuccessStatusCode)
