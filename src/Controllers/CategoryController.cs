@@ -16,12 +16,12 @@ namespace Product.API.Controllers
     [Authorize]
     public class CategoryController : BaseAPIController
     {
-        private readonly ApiService apiTokenService;
+        private readonly ApiService apiService;
         private readonly ICacheService cacheService;
 
-        public CategoryController(ApiService apiTokenService, ICacheService cacheService)
+        public CategoryController(ApiService apiService, ICacheService cacheService)
         {
-            this.apiTokenService = apiTokenService;
+            this.apiService = apiService;
             this.cacheService = cacheService;
         }
 
@@ -32,7 +32,7 @@ namespace Product.API.Controllers
             // so upstream changes can take up to a day to appear.
             return ResultSuccess(await cacheService.GetOrSet("Brands", async () =>
             {
-                return await apiTokenService.GetCategory<List<BrandDto>>("GetTradeMarkCategory");
+                return await apiService.GetCategory<List<BrandDto>>("GetTradeMarkCategory");
             }, TimeSpan.FromDays(1)));
         }
 
@@ -41,7 +41,7 @@ namespace Product.API.Controllers
         {
             return ResultSuccess(await cacheService.GetOrSet("Suites", async () =>
             {
-                return await apiTokenService.GetCategory<List<SuiteDto>>("GetRangeCategory");
+                return await apiService.GetCategory<List<SuiteDto>>("GetRangeCategory");
             }, TimeSpan.FromDays(1)));
         }
 
@@ -50,7 +50,7 @@ namespace Product.API.Controllers
         {
             return ResultSuccess(await cacheService.GetOrSet("Pattern", async () =>
             {
-                return await apiTokenService.GetCategory<List<PatternDto>>("GetPatternCategory");
+                return await apiService.GetCategory<List<PatternDto>>("GetPatternCategory");
             }, TimeSpan.FromDays(1)));
         }
 
@@ -62,7 +62,7 @@ namespace Product.API.Controllers
             return ResultSuccess(await cacheService.GetOrSet("unit", async () =>
             {
                 // Unlike the other lists, the catalogue name passed here matches the cache key.
-                return await apiTokenService.GetCategory<List<UnitDto>>("unit");
+                return await apiService.GetCategory<List<UnitDto>>("unit");
             }, TimeSpan.FromDays(1)));
         }
     }

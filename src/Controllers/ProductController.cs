@@ -25,7 +25,7 @@ namespace Product.API.Controllers
         #region Fields
 
         private readonly IConfiguration configuration;
-        private readonly ApiService apiTokenService;
+        private readonly ApiService apiService;
         private readonly ICacheService cacheService;
         private readonly IMapper _mapper;
         private ILog _Log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType!);
@@ -35,9 +35,9 @@ namespace Product.API.Controllers
         private readonly string KEY_PRODUCT_DETAILS = "ProductDetails", KEY_PRODUCT_FILES = "ProductFiles";
         private readonly string KEY_PRODUCT_INFOS = "ProductInfos";
         #endregion
-        public ProductController(ApiService apiTokenService, ICacheService cacheService, IMapper mapper, IConfiguration configuration)
+        public ProductController(ApiService apiService, ICacheService cacheService, IMapper mapper, IConfiguration configuration)
         {
-            this.apiTokenService = apiTokenService;
+            this.apiService = apiService;
             this.cacheService = cacheService;
             _mapper = mapper;
             this.configuration = configuration;
@@ -49,7 +49,7 @@ namespace Product.API.Controllers
             var productDetails = await cacheService.GetOrSet(KEY_PRODUCT_DETAILS, async () =>
             {
                 _Log.Info("Không tìm thấy cache GetProductDetails, đang lấy data ...");
-                var response = await apiTokenService.GetProductInfor();
+                var response = await apiService.GetProductInfor();
                 return response?.lstProduct;
             }, this._CacheExpirationDate);
             return productDetails ?? new List<ExternalProductDetail>();
@@ -59,7 +59,7 @@ namespace Product.API.Controllers
             var productPrices = await cacheService.GetOrSet(KEY_PRODUCT_PRICES, async () =>
             {
                 _Log.Info("Không tìm thấy cache GetProductPrices, đang lấy data ...");
-                var response = await apiTokenService.GetProductInforNT();
+                var response = await apiService.GetProductInforNT();
                 return response?.lstProduct;
             }, this._CacheExpirationDate);
             return productPrices ?? new List<ExternalProductPrice>();
@@ -69,7 +69,7 @@ namespace Product.API.Controllers
             var productFiles = await cacheService.GetOrSet(KEY_PRODUCT_FILES, async () =>
             {
                 _Log.Info("Không tìm thấy cache GetProductFiles, đang lấy data ...");
-                var response = await apiTokenService.SearchFile();
+                var response = await apiService.SearchFile();
                 return response?.items;
             }, this._CacheExpirationDate);
             return productFiles ?? new List<Models.External.File.ExternalProductFile>();
