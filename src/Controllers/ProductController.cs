@@ -243,7 +243,7 @@ namespace Product.API.Controllers
             }
             catch (Exception ex)
             {
-                return ResultError(ex.Message, 500);
+                return ResultError(ex.Message, StatusCodes.Status500InternalServerError);
             }
         }
 
@@ -260,7 +260,7 @@ namespace Product.API.Controllers
             }
             catch (Exception ex)
             {
-                return ResultError(ex.Message, 500);
+                return ResultError(ex.Message, StatusCodes.Status500InternalServerError);
             }
         }
 
@@ -291,7 +291,7 @@ namespace Product.API.Controllers
             }
             catch (Exception ex)
             {
-                return ResultError(ex.Message, 500);
+                return ResultError(ex.Message, StatusCodes.Status500InternalServerError);
             }
         }
 
@@ -391,7 +391,7 @@ namespace Product.API.Controllers
             catch (Exception ex)
             {
                 _Log.Error(ex.Message);
-                return ResultError(ex.Message, 500);
+                return ResultError(ex.Message, StatusCodes.Status500InternalServerError);
             }
         }
 
@@ -410,7 +410,7 @@ namespace Product.API.Controllers
             }
             catch (Exception ex)
             {
-                return ResultError(ex.Message, 500);
+                return ResultError(ex.Message, StatusCodes.Status500InternalServerError);
             }
         }
 
@@ -423,7 +423,7 @@ namespace Product.API.Controllers
             }
             catch (Exception ex)
             {
-                return ResultError(ex.Message, 500);
+                return ResultError(ex.Message, StatusCodes.Status500InternalServerError);
             }
         }
     }
